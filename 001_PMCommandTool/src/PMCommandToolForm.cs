@@ -380,10 +380,13 @@ namespace PMCommandTool
 			{
 				base.OnMouseMove(e);
 				int dpiX = dpiXa;
-				IntPtr handle = (IntPtr)typeof(ToolTip).InvokeMember("Handle",
-					BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetProperty,
-					null, toolTip, null);
-				Win32.SendMessage(handle, Win32.TTM_SETMAXTIPWIDTH, 0, ScaleForDpi(dpiX, 300));
+				if (typeof(ToolTip).GetProperty("Handle", BindingFlags.Instance | BindingFlags.NonPublic) != null)
+				{
+					IntPtr handle = (IntPtr)typeof(ToolTip).InvokeMember("Handle",
+						BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.GetProperty,
+						null, toolTip, null);
+					Win32.SendMessage(handle, Win32.TTM_SETMAXTIPWIDTH, 0, ScaleForDpi(dpiX, 300));
+				}
 				Control toolTipControl2 = GetChildAtPoint(e.Location);
 				if (toolTipControl == null)
 				{

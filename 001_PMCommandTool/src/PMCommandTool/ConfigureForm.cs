@@ -372,7 +372,7 @@ namespace PMCommandTool
                 PMCommands.GetString("languages" +
                     " --language=\"" + this.language + "\"" +
                     " --title")
-                ?? Resources.GetLocalizedString("Print &quality mode:");
+                ?? Resources.GetLocalizedString("&Language:");
             this.languageLabel.TextAlign = System.Drawing.ContentAlignment.TopRight;
 
             //

@@ -268,7 +268,7 @@ namespace PMCommandTool {
 			else if(option[index]==Option.UVControl) {
 				for(int j = index+1; j<nOptions; j++) {
 					Option o = option[j];
-					if(o>=Option.UVControlL1R1CW && o<=Option.UVControlL6R6CCW) {
+					if(o>=Option.UVControlMin && o<=Option.UVControlMax) {
 						NumericUpDown numericUpDown = control[j] as NumericUpDown;
 						if(checkBox[index].Checked) {
 							if(!numericUpDown.Enabled || pmCommandsTextBox_TextChanged_) {

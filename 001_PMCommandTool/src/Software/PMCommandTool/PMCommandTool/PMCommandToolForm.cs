@@ -465,9 +465,12 @@ namespace PMCommandTool
             toolTipTimer = new System.Windows.Forms.Timer();
             toolTipTimer.Interval = toolTip.InitialDelay;
             toolTipTimer.Tick += new EventHandler(toolTipTimer_Tick);
-            IntPtr hwnd = (IntPtr)typeof(ToolTip).InvokeMember("Handle", BindingFlags.NonPublic |
-                        BindingFlags.Instance | BindingFlags.GetProperty, null, toolTip, null);
-            Win32.SendMessage(hwnd, 0x0400 + 24, 0, ScaleForDpi(dpiX, 300));  // Maximum tip width
+            if (typeof(ToolTip).GetProperty("Handle", BindingFlags.NonPublic | BindingFlags.Instance) != null)
+            {
+                IntPtr hwnd = (IntPtr)typeof(ToolTip).InvokeMember("Handle", BindingFlags.NonPublic |
+                            BindingFlags.Instance | BindingFlags.GetProperty, null, toolTip, null);
+                Win32.SendMessage(hwnd, 0x0400 + 24, 0, ScaleForDpi(dpiX, 300));  // Maximum tip width
+            }
             if (this.operationMode == OperationMode.DialogBox)              // Dialog box
             {
                 //================

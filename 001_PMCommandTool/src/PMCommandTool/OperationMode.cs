@@ -1,0 +1,8 @@
+namespace PMCommandTool
+{
+    public enum OperationMode
+    {
+        MainWindow,
+        DialogBox,
+    }
+}

@@ -1,0 +1,15 @@
+using System.Resources;
+using System.Threading;
+
+namespace PMCommandTool
+{
+    public class Resources
+    {
+        static readonly ResourceManager resourceManager = new ResourceManager("PMCommandTool.Resources", typeof(Resources).Assembly);
+
+        public static string GetLocalizedString(string key)
+        {
+            return resourceManager.GetString(key, Thread.CurrentThread.CurrentUICulture) ?? key;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PMCommandTool
+{
+    enum UILanguage
+    {
+        Unknown,
+        Default,
+        English,
+        Japanese,
+    }
+}
