@@ -74,7 +74,7 @@ namespace PMCommandTool
 								int top = ((operationMode == OperationMode.DialogBox) ? ScaleForDpi(dpiY, 16) : (pmCommandsTextBox.Location.Y + pmCommandsTextBox.Size.Height + ScaleForDpi(dpiY, 16))) - height;
 								for (nRow = 0;
 									nOption > 0 && nRow < nRows &&
-										(nColumns < 2 || nColumn == 0 || option[nOptions - nOption] != Option.UVControl);
+										(nColumns < 2 || nColumn != 0 || option[nOptions - nOption] != Option.UVControl);
 									nOption--)
 								{
 									switch (option[nOptions - nOption])
