@@ -644,7 +644,7 @@ namespace PMCommandTool
 				undoToolStripMenuItem.Enabled = (textBox != null && textBox.CanUndo);
 				cutToolStripMenuItem.Enabled = (textBox != null && textBox.SelectedText != "");
 				copyToolStripMenuItem.Enabled = (textBox != null && textBox.SelectionLength > 0);
-				pasteToolStripMenuItem.Enabled = (textBox != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.Text));
+				pasteToolStripMenuItem.Enabled = (textBox != null && Clipboard.GetDataObject()?.GetDataPresent(DataFormats.Text) == true);
 				deleteToolStripMenuItem.Enabled = (textBox != null && textBox.SelectionLength > 0);
 				selectAllToolStripMenuItem.Enabled = (textBox != null && textBox.SelectionLength < textBox.Text.Length);
 			}
