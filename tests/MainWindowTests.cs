@@ -30,6 +30,20 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void AFileNameWithASemicolonOrCommaIsRefusedAndMended()
+    {
+        Ui.Settings("PrinterModel=XPJ-1682D", "PrintQualityMode=STD");
+        using (PMCommandToolForm form = Ui.MainWindow())
+        {
+            Ui.CheckBox(form, "File name").Checked = true;
+            TextBox fileName = Ui.Control<TextBox>(form, "File name");
+            Assert.Equal(new[] { "Error" }, Ui.Answering(() => fileName.Text = "a;b,c", Ui.Press("OK")));
+            Assert.Equal("a_b_c", fileName.Text);
+            Assert.EndsWith(";FileName=a_b_c", Ui.PMCommandsBox(form).Text);
+        }
+    }
+
+    [Fact]
     public void ValuesOutsideTheirRangeAreDropped()
     {
         Ui.Settings("PrinterModel=VJ-1948WX", "InkSet=KCMY", "ColorMode=KCMY", "PrintQualityMode=STD", "StartFeed=500", "DryingTime=60");
@@ -108,6 +122,19 @@ public class MainWindowTests
             Ui.Choose(form, "UV radiation", "Automatic");
             Assert.False(Ui.CheckBox(form, "UV lamp levels (%)").Enabled);
             Assert.Equal("PrintQualityMode=STD;UVRadiationMethod=Auto", Ui.PMCommandsBox(form).Text);
+        }
+    }
+
+    [Fact]
+    public void ResizingKeepsTheUVOptionsAtTheTopOfTheSecondColumn()
+    {
+        Ui.Settings("PrinterModel=XPJ-1682WR", "InkSet=KCMY", "ColorMode=KCMY", "PrintQualityMode=STD");
+        using (PMCommandToolForm form = Ui.MainWindow())
+        {
+            form.Width += 200;
+            CheckBox first = Ui.CheckBox(form, "Number of passes"), uvControl = Ui.CheckBox(form, "UV lamp levels (%)");
+            Assert.Equal((form.ClientSize.Width + 1) / 2 + first.Left, uvControl.Left);
+            Assert.Equal(first.Top, uvControl.Top);
         }
     }
 
