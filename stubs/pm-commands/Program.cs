@@ -141,14 +141,20 @@ static class Program
         return pm;
     }
 
+    // The options of the model that have PM commands.
+    static Option[] PMCommandOptions()
+    {
+        return options.Where(o => o.Key != null && Offered(o.Command)).ToArray();
+    }
+
     static IEnumerable<string> Answer(string command)
     {
         bool knownModel = Rows("printer-models", Arg("printer-model")).Any();
-        Option[] offered = options.Where(o => o.Key != null && Offered(o.Command)).ToArray();
         if (command == "generate")
         {
             if (!knownModel)
                 return new[] { string.Format("Unknown printer model \"{0}\".", Arg("printer-model")) };
+            Option[] offered = PMCommandOptions();
             Dictionary<string, string> pm = ParsePMCommands(Arg("PM-commands"));
             foreach (Option o in offered)
                 if (Arg(o.Name) != "")
@@ -161,7 +167,7 @@ static class Program
             return ParsePMCommands(Arg("PM-commands")).TryGetValue(Arg("setting"), out value) && value != "" ? new[] { value } : new string[0];
         }
         if (command == "pmc-spec")
-            return knownModel ? new[] { Arg("printer-model") + ": " + string.Join(", ", offered.Select(o => o.Key)) } : new string[0];
+            return knownModel ? new[] { Arg("printer-model") + ": " + string.Join(", ", PMCommandOptions().Select(o => o.Key)) } : new string[0];
         if (flags.Contains("title"))
             return Rows(command, "@title").Take(1).Select(DisplayName);
         if (flags.Contains("description"))

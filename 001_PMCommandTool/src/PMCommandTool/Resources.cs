@@ -3,7 +3,7 @@ using System.Threading;
 
 namespace PMCommandTool
 {
-    public class Resources
+    class Resources
     {
         static readonly ResourceManager resourceManager = new ResourceManager("PMCommandTool.Resources", typeof(Resources).Assembly);
 
