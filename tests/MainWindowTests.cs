@@ -92,6 +92,19 @@ public class MainWindowTests
     }
 
     [Fact]
+    public void AnEffectThatLeavesNoPassesUnchecksThePasses()
+    {
+        Ui.Settings("PrinterModel=XPJ-1682WR", "InkSet=KCMY", "ColorMode=KCMY", "PrintQualityMode=FAST");
+        using (PMCommandToolForm form = Ui.MainWindow())
+        {
+            Ui.Choose(form, "Number of passes", "4 passes");
+            Assert.Empty(Ui.Answering(() => Ui.Choose(form, "Effect", "Gloss")));
+            Assert.False(Ui.CheckBox(form, "Number of passes").Enabled);
+            Assert.Equal("PrintQualityMode=FAST;EffectOp=Gloss", Ui.PMCommandsBox(form).Text);
+        }
+    }
+
+    [Fact]
     public void LayerPrintingMethodEnablesItsLayerOptions()
     {
         Ui.Settings("PrinterModel=XPJ-1682WR", "InkSet=KCMYWV", "ColorMode=KCMYWV", "PrintQualityMode=STD");

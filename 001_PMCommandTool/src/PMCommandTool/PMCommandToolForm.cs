@@ -44,7 +44,7 @@ namespace PMCommandTool {
 							if(comboBox!=null) {
 								string[] a = stringArray[j] = PMCommands.GetStringArray(arguments);
 								int i = comboBox.SelectedIndex;
-								string s = a[i<0 || i>=a.Length?0:i];
+								string s = a.Length==0? "": a[i<0 || i>=a.Length?0:i];
 								SetOption(o, s);
 							}
 						}
@@ -145,7 +145,7 @@ namespace PMCommandTool {
 							if(comboBox!=null) {
 								string[] a = stringArray[j] = PMCommands.GetStringArray(arguments);
 								int i = comboBox.SelectedIndex;
-								string s = a[i<0 || i>=a.Length?0:i];
+								string s = a.Length==0? "": a[i<0 || i>=a.Length?0:i];
 								SetOption(o, s);
 							}
 						}
@@ -190,7 +190,7 @@ namespace PMCommandTool {
 							if(comboBox!=null) {
 								string[] a = stringArray[j] = PMCommands.GetStringArray(arguments);
 								int i = comboBox.SelectedIndex;
-								string s = a[i<0 || i>=a.Length?0:i];
+								string s = a.Length==0? "": a[i<0 || i>=a.Length?0:i];
 								SetOption(o, s);
 							}
 						}
