@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using PMCommandTool;
 using Xunit;
@@ -44,6 +46,30 @@ public class ToolsMenuTests
             Ui.Click(form, Write, Ui.PickFile(file), Ui.Press("Yes"));
             Assert.Equal("PM-commands: PrintQualityMode=STD;NPassesOp=4\nRTL data\n", File.ReadAllText(file));
             Assert.Equal(new[] { "Open", "Error" }, Ui.Click(form, Write, Ui.PickFile(PrintData(null)), Ui.Press("OK")));
+        }
+    }
+
+    [Fact]
+    public void AFailedWriteLeavesThePrintDataAsItWasAndSaysSo()
+    {
+        string tools = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), path = Environment.GetEnvironmentVariable("PATH");
+        string failing = Path.Combine(Directory.CreateDirectory(tools).FullName, "modify-print-data.change-PM-commands.exe");
+        File.WriteAllText(failing, "#!/bin/sh\n# writes part of its output (-o FILE), then fails\necho partial > \"$4\"\nexit 1\n");
+        Process.Start("chmod", "+x " + failing).WaitForExit();
+        Environment.SetEnvironmentVariable("PATH", tools + Path.PathSeparator + path);
+        try
+        {
+            Ui.Settings("PrinterModel=VJ-1948WX", "InkSet=KCMY", "ColorMode=KCMY", "PrintQualityMode=STD");
+            using (PMCommandToolForm form = Ui.MainWindow())
+            {
+                string file = PrintData("PrintQualityMode=HIGH");
+                Assert.Equal(new[] { "Open", "Write PM Commands to Print Data", "Error" }, Ui.Click(form, Write, Ui.PickFile(file), Ui.Press("Yes"), Ui.Press("OK")));
+                Assert.Equal("PM-commands: PrintQualityMode=HIGH\nRTL data\n", File.ReadAllText(file));
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PATH", path);
         }
     }
 }

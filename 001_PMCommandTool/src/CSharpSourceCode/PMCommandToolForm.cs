@@ -555,7 +555,13 @@ namespace PMCommandTool
                                     modifier.StartInfo.Arguments = " -i \"" + inputFile + "\" -o \"" + outputFile + "\" --PM-commands=\"" + escapeArgument(pmCommandsTextBox.Text) + "\"";
                                     modifier.Start();
                                     modifier.WaitForExit();
-                                    if (overwrite && File.Exists(outputFile))
+                                    if (modifier.ExitCode != 0)
+                                    {
+                                        if (overwrite)
+                                            File.Delete(outputFile);
+                                        MessageBox.Show(Resources.GetLocalizedString("An error occurred."), Resources.GetLocalizedString("ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                    }
+                                    else if (overwrite && File.Exists(outputFile))
                                     {
                                         File.Delete(inputFile);
                                         File.Move(outputFile, inputFile);
