@@ -17,11 +17,11 @@ public class DialogBoxTests
             ((Button)form.Controls["okButton"]).PerformClick();
             Assert.Equal("\aPrintQualityMode=HIGH;NPassesOp=8;EffectOp=Matte", File.ReadAllText(output));
         }
-        using (PMCommandToolForm form = Ui.DialogBox("XPJ-1682WR", "HIGH", 0, 0, "NPassesOp=8;EffectOp=Gloss;Bogus=1", output))
+        using (PMCommandToolForm form = Ui.DialogBox("XPJ-1682WR", "HIGH", 0, 0, "NPassesOp=8;EffectOp=Gloss;Bogus=1;FileName=The \"best\" poster", output))
         {
             Ui.Choose(form, "Effect", "Matte");
             ((Button)form.Controls["cancelButton"]).PerformClick();
-            Assert.Equal("\aPrintQualityMode=HIGH;NPassesOp=8;EffectOp=Gloss", File.ReadAllText(output));
+            Assert.Equal("\aPrintQualityMode=HIGH;NPassesOp=8;EffectOp=Gloss;FileName=The \"best\" poster", File.ReadAllText(output));
         }
         File.Delete(output);
     }

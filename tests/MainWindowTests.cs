@@ -40,6 +40,8 @@ public class MainWindowTests
             Assert.Equal(new[] { "Error" }, Ui.Answering(() => fileName.Text = "a;b,c", Ui.Press("OK")));
             Assert.Equal("a_b_c", fileName.Text);
             Assert.EndsWith(";FileName=a_b_c", Ui.PMCommandsBox(form).Text);
+            fileName.Text = "The \"best\" poster";
+            Assert.EndsWith(";FileName=The \"best\" poster", Ui.PMCommandsBox(form).Text);
         }
     }
 
@@ -181,6 +183,9 @@ public class MainWindowTests
             Assert.True(Ui.CheckBox(form, "UV lamp levels (%)").Checked);
             Assert.Equal("PrintQualityMode=STD;NPassesOp=4;EffectOp=Matte;UVRadiationMethod=Custom;UVControlL1OW=100;UVControlR1OW=100;UVControlL2OW=100;"
                 + "UVControlR2OW=100;UVControlL1HW=100;UVControlR1HW=100;UVControlL2HW=50;UVControlR2HW=100;FileName=poster", box.Text);
+            box.Text = "PrintQualityMode=STD;FileName=The \"best\" poster";
+            Ui.Raise(box, "OnLeave", EventArgs.Empty);
+            Assert.Equal("The \"best\" poster", Ui.Control<TextBox>(form, "File name").Text);
             box.Text = "PrintQualityMode=STD;NPassesOp=3";
             Ui.Raise(box, "OnLeave", EventArgs.Empty);
             Assert.False(Ui.CheckBox(form, "Number of passes").Checked);

@@ -617,8 +617,8 @@ namespace PMCommandTool {
 				string.Format(" --current-job-number=\"{0}\"", currentJobNumber) +
 				string.Format(" --table-height-change=\"{0}\"", tableHeightChange) +
 				string.Format(" --printing-area-indication=\"{0}\"", printingAreaIndication) +
-				string.Format(" --file-name=\"{0}\"", fileName) +
-				string.Format(" --user-name=\"{0}\"", userName);
+				string.Format(" --file-name=\"{0}\"", escapeArgument(fileName)) +
+				string.Format(" --user-name=\"{0}\"", escapeArgument(userName));
 			string s = PMCommands.GetString(arguments);
 			if(operationMode==OperationMode.DialogBox) {
 				if(!string.IsNullOrEmpty(outFileName)) {

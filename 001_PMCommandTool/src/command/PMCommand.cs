@@ -535,7 +535,7 @@ namespace PMCommandTool
          {
             string v = (sender as TextBox).Text;
             string pat = String.Format("inspect --application=\"{0}\" --printer-model=\"{1}\" --ink-set=\"{2}\" --color-mode=\"{3}\" --PM-commands=\"{4}\" --setting=",
-               application, printerModel, inkSet, colorMode, v);
+               application, printerModel, inkSet, colorMode, escapeArgument(v));
             string s;
 
             KeyValuePair<Option, string>[] optionKeys = new KeyValuePair<Option, string>[]

@@ -151,7 +151,7 @@ namespace PMCommandTool
                     {
                         printQualityMode = PMCommands.GetString(String.Format(             // See if PrintQualityMode is specified in PMCommands
                             "inspect --application=\"{0}\" --printer-model=\"{1}\" --ink-set=\"{2}\" --color-mode=\"{3}\" --PM-commands=\"{4}\" --setting=PrintQualityMode",
-                            application, printerModel, inkSet, colorMode, pmCommands));
+                            application, printerModel, inkSet, colorMode, escapeArgument(pmCommands)));
                     }
                 }
                 else                                                                        // Printer Drive
@@ -267,7 +267,7 @@ namespace PMCommandTool
             if (this.operationMode == OperationMode.DialogBox)                          // Enabled only when the PMCommandTool is active.
             {
                 String cmd = String.Format("inspect --application=\"{0}\" --printer-model=\"{1}\" --ink-set=\"{2}\" --color-mode=\"{3}\" --PM-commands=\"{4}\" --setting=",
-                    application, printerModel, inkSet, colorMode, pmCommands);
+                    application, printerModel, inkSet, colorMode, escapeArgument(pmCommands));
                 if (_printQualityMode == true)
                 {
                     answer = PMCommands.GetString(cmd + "PrintQualityMode");
@@ -375,7 +375,7 @@ namespace PMCommandTool
                      "--print-quality-mode=\"{0}\" ", this.printQualityMode) + String.Format(
                      "--n-bits-per-dot=\"{0}\" ", this.nBitsPerDot) + String.Format(
                      "--side-margin=\"{0}\" ", this.sideMargin) + String.Format(
-                     "--pm-commands=\"{0}\" ", pmCommands);
+                     "--pm-commands=\"{0}\" ", escapeArgument(pmCommands));
                 pmCommandsInitial = PMCommands.GetString(cmd);
             }
             else
