@@ -556,7 +556,7 @@ namespace PMCommandTool
         public string PrintResolution {
             get {
                 try {
-                    if (this.printResolutionComboBox != null && this.printResolutionComboBox != null) {
+                    if (this.printResolutionComboBox != null && this.printResolutionArray != null) {
                         int i = this.printResolutionComboBox.SelectedIndex;
                         if (i >= 0 && i < this.printResolutionArray.Length) {
                             return this.printResolutionArray[i];
