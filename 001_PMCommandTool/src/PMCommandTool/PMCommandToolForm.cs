@@ -493,8 +493,7 @@ namespace PMCommandTool {
 				checkBox_checkedSave[j] = checkBox[j].Checked;
 			comboBox.Items.Clear();
 			if(n>0) {
-				object[] objects = b;
-				comboBox.Items.AddRange(objects);
+				comboBox.Items.AddRange(b);
 				string s = GetOption(o);
 				if(!string.IsNullOrEmpty(s)) {
 					for(int k = 0; k<n; k++) {
@@ -625,7 +624,7 @@ namespace PMCommandTool {
 					File.WriteAllText(outFileName, s);
 				}
 				else {
-					if(!Win32.AttachConsole(unchecked((uint)-1))) {
+					if(!Win32.AttachConsole(Win32.ATTACH_PARENT_PROCESS)) {
 						int lastError = Marshal.GetLastWin32Error();
 						StringBuilder strbuf = new StringBuilder(256);
 						Win32.FormatMessage(Win32.FORMAT_MESSAGE_FROM_SYSTEM|Win32.FORMAT_MESSAGE_IGNORE_INSERTS, IntPtr.Zero, (uint)lastError, 0u, strbuf, (uint)strbuf.Capacity, IntPtr.Zero);

@@ -346,7 +346,7 @@ namespace PMCommandTool
       {
          try
          {
-            if (e.KeyCode == Keys.Return || e.KeyCode==Keys.Return)
+            if (e.KeyCode == Keys.Return)
             {
                NumericUpDown item = sender as NumericUpDown;
 
@@ -511,7 +511,7 @@ namespace PMCommandTool
       {
          try
          {
-            if (e.KeyCode == Keys.Return || e.KeyCode==Keys.Return)
+            if (e.KeyCode == Keys.Return)
             {
                UpdatePMCommandsTextBox();
             }

@@ -469,7 +469,7 @@ namespace PMCommandTool
             {
                 IntPtr hwnd = (IntPtr)typeof(ToolTip).InvokeMember("Handle", BindingFlags.NonPublic |
                             BindingFlags.Instance | BindingFlags.GetProperty, null, toolTip, null);
-                Win32.SendMessage(hwnd, 0x0400 + 24, 0, ScaleForDpi(dpiX, 300));  // Maximum tip width
+                Win32.SendMessage(hwnd, Win32.TTM_SETMAXTIPWIDTH, 0, ScaleForDpi(dpiX, 300));  // Maximum tip width
             }
             if (this.operationMode == OperationMode.DialogBox)              // Dialog box
             {
@@ -713,14 +713,14 @@ namespace PMCommandTool
 
             #region "Revised dynamic display of options"
             const int checkBoxContentWidth = 180;                               // Widest checkbox taken into account for the width of a column
-            option = new Option[65];
-            stringArray = new String[65][];
-            checkBox = new CheckBox[65];
-            checkBox_checkedSave = new Boolean[65];
-            label1 = new Label[65];
-            label2 = new Label[65];
-            control = new Control[65];
-            control_valueSave = new Object[65];
+            option = new Option[(int)Option.Length];
+            stringArray = new String[(int)Option.Length][];
+            checkBox = new CheckBox[(int)Option.Length];
+            checkBox_checkedSave = new Boolean[(int)Option.Length];
+            label1 = new Label[(int)Option.Length];
+            label2 = new Label[(int)Option.Length];
+            control = new Control[(int)Option.Length];
+            control_valueSave = new Object[(int)Option.Length];
             checkBox_CheckedChanged_ = false;
             comboBox_SelectedIndexChanged_Disabled = false;
             pmCommandsTextBox_TextChanged_Disabled = false;
@@ -1151,9 +1151,8 @@ namespace PMCommandTool
                                                             float maxWidth = 0;
                                                             foreach (var item in comboBox.Items)
                                                             {
-                                                                float maxWidth_ = maxWidth;
                                                                 SizeF size = graphics.MeasureString(item.ToString(), comboBox.Font);
-                                                                maxWidth = Math.Max(maxWidth_, size.Width);
+                                                                maxWidth = Math.Max(maxWidth, size.Width);
                                                             }
                                                             int dropDownWidth = (int)Math.Ceiling(maxWidth);
                                                             if (comboBox.DropDownWidth < dropDownWidth)
@@ -1501,7 +1500,7 @@ namespace PMCommandTool
                 dpiXa = (96 * ClientSize.Width + contentWidth / 2) / contentWidth;      // The [Num/Denom+1/2] trick forces round-to-nearest
                 dpiYa = (96 * ClientSize.Height + clientHeight / 2) / clientHeight;
 
-                int checkBoxMaxWidth = (180 * ClientSize.Width + contentWidth / 2) / contentWidth;
+                int checkBoxMaxWidth = (checkBoxContentWidth * ClientSize.Width + contentWidth / 2) / contentWidth;
                 int column = 0;
                 i1 = 0;
                 while (i1 < optionCount)
