@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Windows.Forms;
 using PMCommandTool;
 using Xunit;
 
@@ -37,14 +38,16 @@ public class ToolsMenuTests
         using (PMCommandToolForm form = Ui.MainWindow())
         {
             Ui.Choose(form, "Number of passes", "4 passes");
+            Ui.CheckBox(form, "File name").Checked = true;
+            Ui.Control<TextBox>(form, "File name").Text = "The \"best\" poster";
             string file = PrintData("PrintQualityMode=HIGH"), copy = Path.ChangeExtension(file, ".new.prn");
             Ui.Click(form, Write, Ui.PickFile(file), Ui.Press("Cancel"));
             Assert.Equal("PM-commands: PrintQualityMode=HIGH\nRTL data\n", File.ReadAllText(file));
             Assert.Equal(new[] { "Open", "Write PM Commands to Print Data", "Save As" }, Ui.Click(form, Write, Ui.PickFile(file), Ui.Press("No"), Ui.PickFile(copy)));
-            Assert.Equal("PM-commands: PrintQualityMode=STD;NPassesOp=4\nRTL data\n", File.ReadAllText(copy));
+            Assert.Equal("PM-commands: PrintQualityMode=STD;NPassesOp=4;FileName=The \"best\" poster\nRTL data\n", File.ReadAllText(copy));
             Assert.Equal("PM-commands: PrintQualityMode=HIGH\nRTL data\n", File.ReadAllText(file));
             Ui.Click(form, Write, Ui.PickFile(file), Ui.Press("Yes"));
-            Assert.Equal("PM-commands: PrintQualityMode=STD;NPassesOp=4\nRTL data\n", File.ReadAllText(file));
+            Assert.Equal("PM-commands: PrintQualityMode=STD;NPassesOp=4;FileName=The \"best\" poster\nRTL data\n", File.ReadAllText(file));
             Assert.Equal(new[] { "Open", "Error" }, Ui.Click(form, Write, Ui.PickFile(PrintData(null)), Ui.Press("OK")));
         }
     }
