@@ -238,13 +238,13 @@ public class MainWindowTests
             Assert.False(printHeads.Enabled);
             Assert.Equal("Both heads", Ui.Control<ComboBox>(form, "Print heads").Text);
             Assert.DoesNotContain("PrintheadSelection", Ui.PMCommandsBox(form).Text);
+            Ui.Raise(form, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, printHeads.Left + 5, printHeads.Top + 5, 0));
+            Assert.Same(printHeads, Ui.Field<Control>(form, "toolTipControl"));
             Assert.Empty(Ui.Answering(() =>
             {
-                Ui.Raise(form, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, printHeads.Left + 5, printHeads.Top + 5, 0));
-                for (DateTime end = DateTime.Now.AddSeconds(1); DateTime.Now < end; )
+                while (Ui.Field<System.Windows.Forms.Timer>(form, "toolTipTimer").Enabled)
                     Application.DoEvents();
             }));
-            Assert.Same(printHeads, Ui.Field<Control>(form, "toolTipControl"));
             Assert.Equal("The heads used: this printer always prints with both.", Ui.Field<ToolTip>(form, "toolTip").GetToolTip(printHeads));
         }
     }
